@@ -298,15 +298,13 @@ namespace Axmshtml
     public virtual bool onclick()
     {
       DWebBridgeEvents_onclickEvent e = new DWebBridgeEvents_onclickEvent();
-      bool ret = parent.RaiseOnonclick(parent, e);
-      return (ret);
+      return parent.RaiseOnonclick(parent, e);
     }
 
     public virtual bool ondblclick()
     {
       DWebBridgeEvents_ondblclickEvent e = new DWebBridgeEvents_ondblclickEvent();
-      bool ret = parent.RaiseOnondblclick(parent, e);
-      return (ret);
+      return parent.RaiseOnondblclick(parent, e);
     }
     public virtual void onkeydown()
     {
@@ -322,8 +320,7 @@ namespace Axmshtml
     public virtual bool onkeypress()
     {
       DWebBridgeEvents_onkeypressEvent e = new DWebBridgeEvents_onkeypressEvent();
-      bool ret = parent.RaiseOnonkeypress(parent, e);
-      return (ret);
+      return parent.RaiseOnonkeypress(parent, e);
     }
     public virtual void onmousedown()
     {
